@@ -38,7 +38,6 @@ public class statNET : IDisposable
             row.RemoteAddr = new IPAddress((uint)buffer[p + 3]).ToString();
             row.RemotePort = (ushort)IPAddress.NetworkToHostOrder((short)buffer[p + 4]);
             row.PID = buffer[p + 5];
-            row.ProcessName = "";
             try { row.ProcessName = Process.GetProcessById(row.PID).ProcessName; }
             catch (SystemException) { }
         }
