@@ -18,6 +18,7 @@ public partial class MainWindow : Window
         TCPAsm.statTCPROW_NET[] statTCPROW;
         string str1 = "";
         TCPAsm_node = new TCPAsm.statNET();
+        TCPAsm_node.Dispose();
 
         TCPAsm_node = new TCPAsm.statNET();
         statTCPROW = TCPAsm_node.getstat_tcp();
