@@ -28,7 +28,7 @@ public partial class MainWindow : Window
         for (i = 0; i < rows[0].size; i++)
         {
             // Each row becomes one space-separated line ending in CRLF.
-            text = text + rows[i].LocalAddr + " " + rows[i].LocalPort.ToString() + " " + rows[i].RemoteAddr + " " + rows[i].RemotePort.ToString() + " " + rows[i].PID + " " + rows[i].ProcessName + " " + rows[i].Statestr + "\r\n";
+            text = text + rows[i].LocalAddr + " " + rows[i].LocalPort + " " + rows[i].RemoteAddr + " " + rows[i].RemotePort + " " + rows[i].PID + " " + rows[i].ProcessName + " " + rows[i].Statestr + "\r\n";
         }
         TCPAsm_node.Dispose();
         textBox1.Text = text;
