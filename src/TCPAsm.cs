@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 
 namespace TCPAsm;
@@ -18,12 +19,12 @@ public class statNET : IDisposable
     int[] buffer;
 
     [DllImport("iphlpapi")]
-    static extern int GetExtendedTcpTable(int[] table, ref int size, bool order, int af, int tableClass, int reserved);
+    static extern int GetExtendedTcpTable(int[] table, ref int size, bool order, AddressFamily af, int tableClass, int reserved);
 
     public statTCPROW_NET[] getstat_tcp()
     {
         int size = 0;
-        while (GetExtendedTcpTable(buffer, ref size, false, 2, 5, 0) == 122)
+        while (GetExtendedTcpTable(buffer, ref size, false, AddressFamily.InterNetwork, 5, 0) == 122)
             buffer = new int[size / 4];
         int count = buffer[0];
         var rows = new statTCPROW_NET[Math.Max(count, 1)];
